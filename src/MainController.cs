@@ -535,6 +535,21 @@ namespace WindowsFormsApplication1
             // sent.
             port.Write(data, 0, 47);
         }
+        /// <summary>
+        /// Pushes entries 0 to 11 of a reply to the view: entries 0 to 3 as single bytes, then
+        /// entries 4 to 11 as four 16-bit registers, high byte first.
+        /// </summary>
+        public void ShowData(Byte[] data)
+        {
+            _formView.LabelOut1 = data[0].ToString();
+            _formView.LabelOut2 = data[1].ToString();
+            _formView.LabelOut3 = data[2].ToString();
+            _formView.LabelOut4 = data[3].ToString();
+            _formView.LabelOut5 = (data[4] << 8 | data[5]).ToString();
+            _formView.LabelOut6 = (data[6] << 8 | data[7]).ToString();
+            _formView.LabelOut7 = (data[8] << 8 | data[9]).ToString();
+            _formView.LabelOut8 = (data[10] << 8 | data[11]).ToString();
+        }
         private bool ByteArrayCompare(byte[] a1, byte[] a2)
         {
             return System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(a1, a2);
