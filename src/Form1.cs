@@ -60,7 +60,7 @@ namespace WindowsFormsApplication1
         /// </summary>
         private Byte[] TextBoxBytes()
         {
-            return textBox2.Text.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
+            return textBox2.Text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(s => Convert.ToByte(s, 16)).ToArray();
         }
 
