@@ -14,6 +14,7 @@ namespace WindowsFormsApplication1
     {
         MainController _mainController;
         CommandSender _commandSender = new CommandSender();
+        const string CheckFailed = "The board's reply failed its check.";
 
         public Form1()
         {
@@ -72,7 +73,7 @@ namespace WindowsFormsApplication1
         {
             if (data[flagIndex] != 1)
             {
-                MessageBox.Show("The board's reply failed its check.");
+                MessageBox.Show(CheckFailed);
                 return false;
             }
             textBox2.Text = string.Join(" ", data.Where((b, i) => i != flagIndex).Select(b => b.ToString("X2")));
@@ -81,7 +82,7 @@ namespace WindowsFormsApplication1
 
         private void ShowWriteResult(bool accepted)
         {
-            MessageBox.Show(accepted ? "The board took the data." : "The board's reply failed its check.");
+            MessageBox.Show(accepted ? "The board took the data." : CheckFailed);
         }
 
         private void button1_Click(object sender, EventArgs e)
