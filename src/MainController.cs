@@ -30,9 +30,12 @@ namespace WindowsFormsApplication1
         #region Methods
         public bool ReivedData(SerialPort port,Byte[] dataCompare)
         {
-            // At most 8 bytes are read. The reply is then compared in full against the expected
-            // frame.
-            port.Read(result, 0, 8);
+            // 8 bytes are read, waiting for the rest when the reply arrives in pieces. The reply is
+            // then compared in full against the expected frame.
+            for (int count = 0; count < 8; )
+            {
+                count += port.Read(result, count, 8 - count);
+            }
 
             if (ByteArrayCompare(result, dataCompare) == true)
             {
@@ -493,9 +496,12 @@ namespace WindowsFormsApplication1
             List<byte> check_data = new List<byte>();
             byte[] result = new byte[50];
             CommandSender dataCheck = new CommandSender();
-            // Exactly 8 bytes are requested. The CRC is taken over the first 6 and compared with
-            // the last 2.
-            port.Read(result, 0, 8);
+            // Exactly 8 bytes are read, waiting for the rest when the reply arrives in pieces. The
+            // CRC is taken over the first 6 and compared with the last 2.
+            for (int count = 0; count < 8; )
+            {
+                count += port.Read(result, count, 8 - count);
+            }
 
             check_data.Add(result[0]);
             check_data.Add(result[1]);

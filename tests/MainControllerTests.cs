@@ -46,6 +46,8 @@ namespace WindowsFormsApplication1.Tests
         public void ReivedData_IsTrueOnlyForTheExpectedFrame()
         {
             byte[] frame = SerialLine.Frame(0x01, 0x06, 0x00, 0x05, 0x01, 0x2C);
+            _line.AnswerInTwoPieces(frame, _port);
+            Assert.True(_controller.ReivedData(_port, frame));
             _line.Answer(frame, _port);
             Assert.True(_controller.ReivedData(_port, frame));
             byte[] other = (byte[])frame.Clone();
@@ -59,6 +61,8 @@ namespace WindowsFormsApplication1.Tests
         {
             byte[] reply = SerialLine.Frame(0x01, 0x10, 0x01, 0x00, 0x00, 0x1C);
             _line.Answer(reply, _port);
+            Assert.True(_controller.ReivedData_Func16(_port));
+            _line.AnswerInTwoPieces(reply, _port);
             Assert.True(_controller.ReivedData_Func16(_port));
             _line.Answer(SerialLine.Frame(0x01, 0x03, 0x01, 0x00, 0x00, 0x1C), _port);
             Assert.False(_controller.ReivedData_Func16(_port));

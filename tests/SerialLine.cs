@@ -67,6 +67,15 @@ namespace WindowsFormsApplication1.Tests
         }
 
         /// <summary>
+        /// Answers as the board in two pieces, the second 200 ms after the first has arrived.
+        /// </summary>
+        public void AnswerInTwoPieces(byte[] reply, SerialPort programPort)
+        {
+            Answer(reply.Take(3).ToArray(), programPort);
+            new Thread(() => { Thread.Sleep(200); Answer(reply.Skip(3).ToArray()); }).Start();
+        }
+
+        /// <summary>
         /// A Modbus RTU frame: the body followed by its CRC, low byte first.
         /// </summary>
         public static byte[] Frame(params byte[] body)
