@@ -47,8 +47,8 @@ namespace WindowsFormsApplication1
         public Byte[] ReivedData_Input(SerialPort port)
         {
             List<byte> check_data = new List<byte>();
-            // The count is read once, before the Read call. Bytes that arrive after this point
-            // stay in the port buffer for the next call.
+            // The count is read once, before the Read call. Bytes that arrive after this point, or
+            // beyond the buffer's 50, stay in the port buffer for the next call.
             int BytesToRead = port.BytesToRead;
             byte[] result = new byte[50];
             Byte flg = 0;
@@ -57,7 +57,7 @@ namespace WindowsFormsApplication1
             
             // The buffer starts zero-filled. Any position the Read call does not fill stays 0 and
             // still goes into the CRC.
-            port.Read(result, 0, BytesToRead);
+            port.Read(result, 0, Math.Min(BytesToRead, result.Length));
 
             check_data.Add(result[0]);
             check_data.Add(result[1]);
@@ -124,7 +124,7 @@ namespace WindowsFormsApplication1
 
             // This reads the bytes already waiting on the port. The CRC below assumes a complete
             // 79-byte frame is present.
-            port.Read(result, 0, BytesToRead);
+            port.Read(result, 0, Math.Min(BytesToRead, result.Length));
 
             check_data.Add(result[0]);
             check_data.Add(result[1]);
@@ -324,7 +324,7 @@ namespace WindowsFormsApplication1
             CommandSender dataCheck = new CommandSender();
 
             // The CRC below assumes a complete 61-byte frame has arrived before this call.
-            port.Read(result, 0, BytesToRead);
+            port.Read(result, 0, Math.Min(BytesToRead, result.Length));
 
             check_data.Add(result[0]);
             check_data.Add(result[1]);
